@@ -214,15 +214,17 @@ namespace IOLModuleConfigurator
                         }
                     }
 
-                    int ctrl_no = TabPanParam2.Controls.Count / 4; // 4 come numero di colonne
+                    int ctrl_no = (TabPanParam2.Controls.Count + 2) / 4; // 4 come numero di colonne
                     
                     //Ciclo for che scorre le righe di TabPanParam2 e salva in input_value il nuovo valore
                     for (j = 0; j < ctrl_no; j++)
                     {
                         // Cells are read from grid rows 2*j, so the string is built with bit 0
-                        // first.
+                        // first. A grid row holds 4 controls, and with an odd count of cells the last
+                        // one holds 2, leaving column 3 empty.
                         input_value += TabPanParam2.GetControlFromPosition(1, 2 * j).Text;
-                        input_value += TabPanParam2.GetControlFromPosition(3, 2 * j).Text;
+                        if (TabPanParam2.GetControlFromPosition(3, 2 * j) != null)
+                            input_value += TabPanParam2.GetControlFromPosition(3, 2 * j).Text;
                     }
 
                     while (2 * j < 16)
@@ -375,12 +377,15 @@ namespace IOLModuleConfigurator
                     {
                         if (type.Split('[')[0] == "bit")
                         {
-                            for (int i_cell = 0; i_cell < 8; i_cell++)
+                            // Grid row 2k holds bit 2k in column 1 and bit 2k+1 in column 3; an
+                            // odd number of cells leaves column 3 of the last grid row empty.
+                            for (int i_cell = 0; i_cell < (TabPanParam2.Controls.Count + 2) / 4; i_cell++)
                             {
                                 TextBox temp_cont = (TextBox)TabPanParam2.GetControlFromPosition(1, 2 * i_cell);
-                                temp_cont.Text = ((temp[0] >> i_cell) & 1).ToString();
+                                temp_cont.Text = ((temp[0] >> (2 * i_cell)) & 1).ToString();
                                 TextBox temp_cont_plus = (TextBox)TabPanParam2.GetControlFromPosition(3, 2 * i_cell);
-                                temp_cont_plus.Text = ((temp[0] >> (i_cell + 1)) & 1).ToString();
+                                if (temp_cont_plus != null)
+                                    temp_cont_plus.Text = ((temp[0] >> (2 * i_cell + 1)) & 1).ToString();
                             }
                         }
                         else if (type.Split('[')[0] == "uint8")

@@ -81,6 +81,36 @@ namespace IOLModuleConfigurator.Tests
             Assert.Equal("Save done", Part<TextBox>(panel, "txtSaveDone").Text);
         }
 
+        [Theory]
+        [InlineData("Digital Input Configuration", 0x10, 9)]
+        [InlineData("UART Configuration", 0x12, 11)]
+        [InlineData("SPI Configuration", SpiRegister, 16)]
+        public void ReadShowsEachCellsOwnBit(string subsection, int register, int cells)
+        {
+            Write(register, 0);
+            UserControl2 panel = Panel(subsection);
+            int value = 0x0109 | 1 << (cells - 1);
+
+            Write(register, unchecked((short)value));
+            Assert.Equal(0, ClosingMessageBoxes(() => Click(panel, "btRead_Click")));
+
+            for (int bit = 0; bit < cells; bit++)
+                Assert.Equal(((value >> bit) & 1).ToString(), Cell(panel, bit).Text);
+            Assert.Equal("Read done", Part<TextBox>(panel, "txtReadDone").Text);
+        }
+
+        [Fact]
+        public void WriteStoresTheLastCellOfAnOddCount()
+        {
+            Write(0x11, 0);
+            UserControl2 panel = Panel("Digital Output Configuration");
+
+            Cell(panel, 8).Text = "1";
+            Click(panel, "btWrite_Click");
+
+            Assert.Equal(0x0100, Read(0x11, 1)[0]);
+        }
+
         static UserControl2 Panel(string subsection)
         {
             TabControl tabs = (TabControl)Program.MainForm().Controls[0];
