@@ -223,8 +223,9 @@ namespace IOLModuleConfigurator
                         // first. A grid row holds 4 controls, and with an odd count of cells the last
                         // one holds 2, leaving column 3 empty.
                         input_value += TabPanParam2.GetControlFromPosition(1, 2 * j).Text;
-                        if (TabPanParam2.GetControlFromPosition(3, 2 * j) != null)
-                            input_value += TabPanParam2.GetControlFromPosition(3, 2 * j).Text;
+                        Control odd_cell = TabPanParam2.GetControlFromPosition(3, 2 * j);
+                        if (odd_cell != null)
+                            input_value += odd_cell.Text;
                     }
 
                     while (2 * j < 16)
