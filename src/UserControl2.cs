@@ -438,15 +438,20 @@ namespace IOLModuleConfigurator
 			// Bit 7 is the store config flag that the status texts below refer to.
 			short[] temp = new short[] { 0x0080 };
 
-			dll_import.modbus_write_holding_registers(2, 398, 1, temp, ref resp);
-			// This text appears right after the write, whatever the response was.
+			int n = dll_import.modbus_write_holding_registers(2, 398, 1, temp, ref resp);
+			if (resp != 0 || n == 0)
+			{
+				txtSaveDone.Text = "Save error";
+				return;
+			}
+			// This text appears right after a write that the module answered.
 			txtSaveDone.Text = "Store config flag OK";
 			// Refresh repaints now, because the polling below blocks the UI thread.
 			txtSaveDone.Refresh();
 
 			temp = new short[1];
 			int count = 0;
-			dll_import.modbus_read_input_registers(2, 398, 1, temp, ref resp);
+			n = dll_import.modbus_read_input_registers(2, 398, 1, temp, ref resp);
 			// This polls until the device clears bit 7. The count gives up to 10000 extra reads
 			// before the timeout.
 			while (((temp[0] >> 7) & 1).ToString() != "0")
@@ -454,11 +459,13 @@ namespace IOLModuleConfigurator
 				if (count == 10000)	//timeout
 					break;
 
-				dll_import.modbus_read_input_registers(2, 398, 1, temp, ref resp);
+				n = dll_import.modbus_read_input_registers(2, 398, 1, temp, ref resp);
 				count++;
 			}
 
-			if (((temp[0] >> 7) & 1).ToString() == "0")
+			if (resp != 0 || n == 0)
+				txtSaveDone.Text = "Save error";
+			else if (((temp[0] >> 7) & 1).ToString() == "0")
 			{
 				txtSaveDone.Text = "Save done";
 			}

@@ -4,7 +4,9 @@
  * 16-bit registers, all zero at start: holding-register writes store values, input-register
  * reads return what is stored. A request past the bank answers exception code 2 (illegal
  * data address) with 0 registers. Once bit 7 of register 398 (store config) is written, the
- * module clears it again, as it does when it has stored its configuration. */
+ * module clears it again, as it does when it has stored its configuration. A test can unplug
+ * the module with modbus_rtu_stub_set_answering(0): requests then get no answer, 0 registers
+ * and resp left as it was. */
 #include <stdint.h>
 
 #define BANK_SIZE 1024
@@ -13,6 +15,12 @@
 #define ILLEGAL_DATA_ADDRESS 2
 
 static int16_t bank[BANK_SIZE];
+static int answering = 1;
+
+void modbus_rtu_stub_set_answering(int answers)
+{
+    answering = answers;
+}
 
 static int outside_bank(int addr, int nb, unsigned char *resp)
 {
@@ -22,7 +30,7 @@ static int outside_bank(int addr, int nb, unsigned char *resp)
 
 int modbus_read_input_registers(int slave, int addr, int nb, int16_t *dest, unsigned char *resp)
 {
-    if (outside_bank(addr, nb, resp))
+    if (!answering || outside_bank(addr, nb, resp))
         return 0;
     for (int i = 0; i < nb; i++)
         dest[i] = bank[addr + i];
@@ -31,7 +39,7 @@ int modbus_read_input_registers(int slave, int addr, int nb, int16_t *dest, unsi
 
 int modbus_write_holding_registers(int slave, int addr, int nb, const int16_t *src, unsigned char *resp)
 {
-    if (outside_bank(addr, nb, resp))
+    if (!answering || outside_bank(addr, nb, resp))
         return 0;
     for (int i = 0; i < nb; i++)
         bank[addr + i] = src[i];

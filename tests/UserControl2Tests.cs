@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -72,13 +73,23 @@ namespace IOLModuleConfigurator.Tests
         }
 
         [Fact]
-        public void SaveEndsWhenTheModuleClearsTheStoreConfigFlag()
+        public void SaveIsDoneOnlyWhenTheModuleClearsTheStoreConfigFlag()
         {
             UserControl2 panel = Panel("SPI Configuration");
 
             Click(panel, "btSave_Click");
-
             Assert.Equal("Save done", Part<TextBox>(panel, "txtSaveDone").Text);
+
+            modbus_rtu_stub_set_answering(0);
+            try
+            {
+                Click(panel, "btSave_Click");
+            }
+            finally
+            {
+                modbus_rtu_stub_set_answering(1);
+            }
+            Assert.Equal("Save error", Part<TextBox>(panel, "txtSaveDone").Text);
         }
 
         [Theory]
@@ -110,6 +121,9 @@ namespace IOLModuleConfigurator.Tests
 
             Assert.Equal(0x0100, Read(0x11, 1)[0]);
         }
+
+        [DllImport("modbus_rtu", CallingConvention = CallingConvention.Cdecl)]
+        static extern void modbus_rtu_stub_set_answering(int answers);
 
         static UserControl2 Panel(string subsection)
         {
