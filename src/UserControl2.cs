@@ -243,7 +243,17 @@ namespace IOLModuleConfigurator
                     input_value = new string(temp);
                     // The value is stored as lowercase hex with no prefix, because btWrite parses
                     // bit rows in base 16.
-                    input_value = System.Convert.ToInt32(input_value, 2).ToString("x");
+                    try
+                    {
+                        input_value = System.Convert.ToInt32(input_value, 2).ToString("x");
+                    }
+                    catch (FormatException)
+                    {
+                        // A cell other than 0 or 1 leaves the register unedited until corrected.
+                        MessageBox.Show("A bit cell takes 0 or 1.", "Value error",
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     
                     tabellaParam2.Rows[row_no].SetField<string>("value", input_value);
                 }

@@ -39,6 +39,10 @@ namespace IOLModuleConfigurator.Tests
             Assert.Equal(0x21, Read(SpiRegister, 1)[0]);
             Assert.Equal("Write done", Part<TextBox>(panel, "txtWriteDone").Text);
 
+            Assert.Equal(1, ClosingMessageBoxes(() => Cell(panel, 1).Text = "2"));
+            Click(panel, "btWrite_Click");
+            Assert.Equal(0x21, Read(SpiRegister, 1)[0]);
+
             Part<TextBox>(panel, "textData").Text = "AB CD 01 02 " + Zeros(SpiDataRegisters - 2);
             Click(panel, "btWrite_Click");
             Assert.Equal(Data(unchecked((short)0xABCD), 0x0102), Read(SpiData, SpiDataRegisters));
