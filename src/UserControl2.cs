@@ -81,8 +81,8 @@ namespace IOLModuleConfigurator
                 	}
 					    
 					
-					TextBox value_label = new TextBox();
-					value_label.Width = 45;
+					TextBox value_box = new TextBox();
+					value_box.Width = 45;
 
 					temp = new short[1];
 					n = dll_import.modbus_read_input_registers(2, parAddr, 1, temp, ref resp);
@@ -106,13 +106,13 @@ namespace IOLModuleConfigurator
 						int i_Bit = Convert.ToInt32(parType.Split('[')[1].Split(']')[0]);
 						// A type such as "bit[3]" selects bit 3 of the register, which is shown as
 						// 0 or 1.
-						value_label.Text = ((temp[0] >> i_Bit) & 1).ToString();
+						value_box.Text = ((temp[0] >> i_Bit) & 1).ToString();
 					}
 					else
-						value_label.Text = "0x" + temp[0].ToString("X4");
+						value_box.Text = "0x" + temp[0].ToString("X4");
 
 					if (riga.Field<string>("readonly") == "ro")
-						value_label.ReadOnly = true;
+						value_box.ReadOnly = true;
 
 					// Bit cells go two to a grid row. Even i uses columns 0-1 on row i, and odd i
 					// uses columns 2-3 on row i-1, so only grid rows 0, 2, 4 and so on hold cells.
@@ -121,27 +121,27 @@ namespace IOLModuleConfigurator
 						TabPanParam2.RowStyles.Add(new RowStyle(SizeType.AutoSize));
 						m++;
 						TabPanParam2.Controls.Add(name_label, 0, i);
-						TabPanParam2.Controls.Add(value_label, 1, i);
+						TabPanParam2.Controls.Add(value_box, 1, i);
 					}
 					else
 					{
 						m--;
 						TabPanParam2.Controls.Add(name_label, 2, i - 1);
-						TabPanParam2.Controls.Add(value_label, 3, i - 1);
+						TabPanParam2.Controls.Add(value_box, 3, i - 1);
 					}
                     
 					// The handler is attached only after Text is filled, so loading the value does
 					// not mark the row as edited.
-					value_label.TextChanged += new EventHandler(TextBoxValue_Changed);
+					value_box.TextChanged += new EventHandler(TextBoxValue_Changed);
 				}
 				else if (i == noCellRows)
 				{
 					// The row right after the bit rows holds the data block. A type of "uint8[32]"
 					// reads 16 registers, because each register carries two bytes.
-					int byte_no = Convert.ToInt32(riga.Field<string>("type").Split('[')[1].Split(']')[0]) / 2;
-					temp = new short[byte_no];
+					int no_uint = Convert.ToInt32(riga.Field<string>("type").Split('[')[1].Split(']')[0]) / 2;
+					temp = new short[no_uint];
 
-					n = dll_import.modbus_read_input_registers(2, parAddr, byte_no, temp, ref resp);
+					n = dll_import.modbus_read_input_registers(2, parAddr, no_uint, temp, ref resp);
                     if (resp != 0)
                     {
                         MessageBox.Show("Exception when trying to send Modbus RTU read request.", "Read exception error",
@@ -158,7 +158,7 @@ namespace IOLModuleConfigurator
 
                     m = 0;
 
-  					for (; m < byte_no; m++)
+  					for (; m < no_uint; m++)
 						{
 							// Each register is shown as its high byte and then its low byte. For
 							// example, 0x1234 becomes "12 34 ".
@@ -199,9 +199,9 @@ namespace IOLModuleConfigurator
 
                     if (tabellaParam2.Select("edit = true").Length != 0)
                     {
-                        DataRow[] IsValue = tabellaParam2.Select("edit = true");
+                        DataRow[] edited_rows = tabellaParam2.Select("edit = true");
 
-                        foreach (DataRow r in IsValue)
+                        foreach (DataRow r in edited_rows)
                         {
                             if (r.ItemArray[0].ToString() == (lbAddr.Text).Substring(9))
                             {
@@ -265,9 +265,9 @@ namespace IOLModuleConfigurator
             else
             {
                 // In a DataColumn LIKE pattern, "[" must be written as "[[]". This matches the
-                // first "uint8[...]" row and needs one to exist, or hh[0] throws.
-                DataRow[] hh = tabellaParam2.Select("type LIKE 'uint8[[]%'");
-                row_no = tabellaParam2.Rows.IndexOf(hh[0]);
+                // first "uint8[...]" row and needs one to exist, or data_rows[0] throws.
+                DataRow[] data_rows = tabellaParam2.Select("type LIKE 'uint8[[]%'");
+                row_no = tabellaParam2.Rows.IndexOf(data_rows[0]);
                 
                 // Removing newlines sets Text again, which re-enters this handler with the cleaned
                 // text.
