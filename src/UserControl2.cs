@@ -294,7 +294,6 @@ namespace IOLModuleConfigurator
                     // The row is read by column position: 0 addr, 1 name, 2 d_byte, 3 value, 4
                     // type. The column order of the source rows must match.
                     int addr = Convert.ToInt32((string)row.ItemArray[0], 16);
-                    string name = row.ItemArray[1].ToString();
                     int d_byte = Convert.ToInt32((string)row.ItemArray[2], 16);
                     string type = row.ItemArray[4].ToString();
                     byte resp = 0;
@@ -372,7 +371,6 @@ namespace IOLModuleConfigurator
                 foreach (DataRow row in dr)
                 {
                     int addr = Convert.ToInt32((string)row.ItemArray[0], 16);
-                    string name = row.ItemArray[1].ToString();
                     int d_byte = Convert.ToInt32((string)row.ItemArray[2], 16);
                     string type = row.ItemArray[4].ToString();
                     byte resp = 0;
@@ -392,9 +390,9 @@ namespace IOLModuleConfigurator
                             // odd number of cells leaves column 3 of the last grid row empty.
                             for (int i_cell = 0; i_cell < (TabPanParam2.Controls.Count + 2) / 4; i_cell++)
                             {
-                                TextBox temp_cont = (TextBox)TabPanParam2.GetControlFromPosition(1, 2 * i_cell);
+                                Control temp_cont = TabPanParam2.GetControlFromPosition(1, 2 * i_cell);
                                 temp_cont.Text = ((temp[0] >> (2 * i_cell)) & 1).ToString();
-                                TextBox temp_cont_plus = (TextBox)TabPanParam2.GetControlFromPosition(3, 2 * i_cell);
+                                Control temp_cont_plus = TabPanParam2.GetControlFromPosition(3, 2 * i_cell);
                                 if (temp_cont_plus != null)
                                     temp_cont_plus.Text = ((temp[0] >> (2 * i_cell + 1)) & 1).ToString();
                             }
